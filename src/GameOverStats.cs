@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Analytics;
+
+public class GameOverStats : MonoBehaviour
+{
+
+    // A. Fields
+
+    //UI
+    public Text[] roundText;
+    public Image[] correctShape;
+    public Image[] selectedShape;
+
+    //B. Methods
+
+    //  methods for Game over screen to display stats
+
+    public void SetRoundStats(int health, int round, Sprite correctShape, Sprite selectedShape)
+    {
+        // health is used as the row index; only 0 to roundText.Length - 1 are written, so a larger
+        // value is ignored. A negative value would throw.
+        if (health <= roundText.Length - 1)
+        {
+            roundText[health].text = round.ToString();
+            // this. is needed because the parameters shadow the image arrays.
+            this.correctShape[health].sprite = correctShape;
+            this.selectedShape[health].sprite = selectedShape;
+        }
+    }
+    
+}
