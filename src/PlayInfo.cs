@@ -71,9 +71,19 @@ public class PlayInfo
 		}
 	}
 	
+	/// <summary>
+	/// Won when every correct shape was clicked and no other shape was.
+	/// </summary>
 	public bool IsWin()
 	{
-		return false;
+		foreach(string shape in clickedShapes)
+		{
+			if(!correctShapes.Contains(shape))
+			{
+				return false;
+			}
+		}
+		return GetMissedShapes().Count == 0;
 	}
 	
 	public ArrayList GetClickedShapes()
@@ -114,8 +124,8 @@ public class PlayInfo
 		{
 			total += time;
 		}
-		// With no clicks this divides 0 by 0 and returns NaN.
-		return total / clickTimes.Count;
+		// A play with no clicks averages 0.
+		return clickTimes.Count == 0 ? 0 : total / clickTimes.Count;
 	}
 	
 	public float GetMaxClickTime()

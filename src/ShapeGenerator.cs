@@ -388,7 +388,7 @@ public class ShapeGenerator : MonoBehaviour
             for (int i = 0; i < correctShapesToShow; i++)
             {
                 // Randomize a position to store the shape at.
-                int shapeIndex = Random.Range(0, decoyShapeList.Count - 1);
+                int shapeIndex = Random.Range(0, decoyShapeList.Count);
 
                 // Create the shape object with the shape sprite selected
                 GameObject shape = CreateShape(decoyShapeList[shapeIndex] as Sprite);
@@ -500,7 +500,7 @@ public class ShapeGenerator : MonoBehaviour
                     else
                     {
                         // Create a decoy shape
-                        int shapeIndex = Random.Range(0, decoyShapeList.Count - 1);
+                        int shapeIndex = Random.Range(0, decoyShapeList.Count);
                         GameObject shape = CreateShape(decoyShapeList[shapeIndex] as Sprite);
                         shape.GetComponent<Shape>().color = newColor;
                         shape.transform.Rotate(Vector3.forward, rotationAngle);
@@ -583,6 +583,7 @@ public class ShapeGenerator : MonoBehaviour
                     testString += shape + " ";
                 }
                 lastRoundLost = true;
+                PlayerPrefs.SetInt("StreakBest", streakBest);
                 streak = 0;
                 // Every timeout, including one after a wrong click, resets the streak and starts a
                 // new round without advancing the round counter.
@@ -816,9 +817,7 @@ public class ShapeGenerator : MonoBehaviour
                 // it is replayed after a loss; ShapeClicked clears it only when the round is won.
                 if ((round % roundsBetweenProgression == 0) && !progressionThisRound)
                 {
-                    // The excluded upper bound together with - 1 means the last entry in
-                    // progressionList is never drawn.
-                    int randomProgressionIndex = Random.Range(0, progressionList.Count - 1);
+                    int randomProgressionIndex = Random.Range(0, progressionList.Count);
                     int randomProgression = (int)(progressionList[randomProgressionIndex]);
 
                     if (Debug.isDebugBuild)
@@ -882,8 +881,8 @@ public class ShapeGenerator : MonoBehaviour
                         IncreaseShapeCount();
                     }
                     if ((round > 40 && correctShapesToShow < 2) ||
-                        (round > 80 && shapesToShow < 3) ||
-                        (round > 100 && shapesToShow < 4))
+                        (round > 80 && correctShapesToShow < 3) ||
+                        (round > 100 && correctShapesToShow < 4))
                     {
                         IncreaseCorrectShapeCount();
                     }
@@ -1364,8 +1363,7 @@ public class ShapeGenerator : MonoBehaviour
                     testString += shape + " ";
                 }
 
-                // The saved best streak is only written on a wrong click, not on a timeout or at
-                // game over.
+                // The saved best streak is written when a streak ends, on a wrong click or a timeout.
                 if (streak > PlayerPrefs.GetInt("StreakBest"))
                 {
                     PlayerPrefs.SetInt("StreakBest", streak);
