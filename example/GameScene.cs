@@ -22,6 +22,10 @@ public static class GameScene
 	public static void Build()
 	{
 		new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+		// Made first, so that each frame the game updates before the GUI that shows it.
+		var game = new GameObject("Shape Generator");
+		game.AddComponent<AudioSource>();
+		generator = game.AddComponent<ShapeGenerator>();
 		guiRoot = new GameObject("GUI").AddComponent<GUIPosition>();
 		var root = guiRoot.gameObject;
 
@@ -53,9 +57,6 @@ public static class GameScene
 		development = Child("Development", root);
 		development.AddComponent<DebugOnlyObject>();
 
-		var game = new GameObject("Shape Generator");
-		game.AddComponent<AudioSource>();
-		generator = game.AddComponent<ShapeGenerator>();
 		generator.score = score.gameObject;
 		generator.lives = lives.gameObject;
 		generator.gameCanvas = gameCanvas;
