@@ -76,14 +76,13 @@ namespace UnityEngine
 		}
 	}
 
+	// Only its size is read.
 	public struct Rect
 	{
-		public float x, y, width, height;
+		public float width, height;
 
 		public Rect(float x, float y, float width, float height)
 		{
-			this.x = x;
-			this.y = y;
 			this.width = width;
 			this.height = height;
 		}
