@@ -225,7 +225,7 @@ public class ShapeGenerator : MonoBehaviour
         }
 
         // Calculates the aspect ratio of the screen and modify difficulty accordingly.
-        aspectRatio = (float)Screen.width / (float)Screen.height;
+        aspectRatio = (float)Screen.width / Screen.height;
 
         // Scales difficulty for ratios of 3:4 and wider
         if (aspectRatio >= (3f / 4f))
@@ -268,13 +268,13 @@ public class ShapeGenerator : MonoBehaviour
     GameObject CreateShape(Sprite sprite)
     {
         GameObject shape = new GameObject(sprite.name);
-        SpriteRenderer spriteRenderer = (SpriteRenderer)shape.AddComponent<SpriteRenderer>();
+        SpriteRenderer spriteRenderer = shape.AddComponent<SpriteRenderer>();
         spriteRenderer.sprite = sprite;
-        Shape newShape = (Shape)shape.AddComponent<Shape>();
+        Shape newShape = shape.AddComponent<Shape>();
         newShape.SetInactive();
 
         // Set collider for shape. Used for detection.
-        CircleCollider2D collider2D = (CircleCollider2D)shape.AddComponent<CircleCollider2D>();
+        CircleCollider2D collider2D = shape.AddComponent<CircleCollider2D>();
         collider2D.sharedMaterial = physicsMaterial;
         Rigidbody2D rigidbody2D = shape.AddComponent<Rigidbody2D>();
         rigidbody2D.gravityScale = 0;
@@ -340,7 +340,7 @@ public class ShapeGenerator : MonoBehaviour
         }
 
         // Calculate the center of the canvas.
-        gridCenter = new Vector2((float)Screen.width * 0.5F, (float)Screen.height * 0.5F);
+        gridCenter = new Vector2(Screen.width * 0.5F, Screen.height * 0.5F);
 
         // Calculate the grid width based on the screen width/height
         if (Screen.width > Screen.height)
@@ -426,7 +426,7 @@ public class ShapeGenerator : MonoBehaviour
                 for (int i = 0; i < correctShapesToShow; i++)
                 {
                     // get the positions for each shape.
-                    Vector3 position = GetShapePosition((int)i, correctShapesToShow);
+                    Vector3 position = GetShapePosition(i, correctShapesToShow);
                     GameObject shape = correctShapeList[i] as GameObject;
                     shape.transform.position = Camera.main.ScreenToWorldPoint(position);
                     shape.GetComponent<Shape>().FadeIn(previewFadeInSpeed);
@@ -454,7 +454,7 @@ public class ShapeGenerator : MonoBehaviour
                 for (int i = 0; i < shapesToShow; i++)
                 {
                     // get the positions for each shape.
-                    Vector3 position = GetShapePosition((int)i, shapesToShow);
+                    Vector3 position = GetShapePosition(i, shapesToShow);
                     Color newColor = Color.white;
                     int rotationAngle = 0;
                     float spinSpeed = 0f;
@@ -493,7 +493,7 @@ public class ShapeGenerator : MonoBehaviour
                             // Sampling in hundredths and dividing by 100: with minScale 0.25 and
                             // maxScale 1 the range is 25 to 100, giving a scale between 0.25 and
                             // 1.
-                            float scaleModifier = (float)(Random.Range((float)(minScale * 100f), (float)(maxScale * 100f))) / 100;
+                            float scaleModifier = Random.Range(minScale * 100f, maxScale * 100f) / 100;
                             shape.transform.localScale = Vector3.one * scaleModifier;
                         }
                     }
@@ -518,7 +518,7 @@ public class ShapeGenerator : MonoBehaviour
                         }
                         if (randomScale)
                         {
-                            float scaleModifier = (float)(Random.Range((float)(minScale * 100f), (float)(maxScale * 100f))) / 100;
+                            float scaleModifier = Random.Range(minScale * 100f, maxScale * 100f) / 100;
                             shape.transform.localScale = Vector3.one * scaleModifier;
                         }
 
@@ -694,9 +694,7 @@ public class ShapeGenerator : MonoBehaviour
 
         // Layouts: 1 is centred, 2 and 3 form one row, 4 is a 2x2 grid, 6 is 3x2, and any other
         // count falls back to a 3x3 grid with row-major index i.
-        int modulo = shapesToShow;
-
-        switch (modulo)
+        switch (shapesToShow)
         {
             case 1: return new Vector3(gridCenter.x, gridCenter.y, zValue);
             // For 2 shapes the x positions are center - width/4 and center + width/4.
@@ -818,7 +816,7 @@ public class ShapeGenerator : MonoBehaviour
                 if ((round % roundsBetweenProgression == 0) && !progressionThisRound)
                 {
                     int randomProgressionIndex = Random.Range(0, progressionList.Count);
-                    int randomProgression = (int)(progressionList[randomProgressionIndex]);
+                    int randomProgression = (int)progressionList[randomProgressionIndex];
 
                     if (Debug.isDebugBuild)
                         Debug.Log("Random progression: " + randomProgression);
