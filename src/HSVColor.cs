@@ -8,7 +8,6 @@ public class HSVColor : MonoBehaviour
 	/// </summary>
 	public static Color HSVtoRGB(float h, float s, float v, float a)
 	{
-		Color returnValue;
 		float c = v * s;
 		// x is the second-largest channel before the offset m is added; e.g. h=90, s=v=1 gives
 		// x=0.5.
@@ -41,10 +40,6 @@ public class HSVColor : MonoBehaviour
 		{
 			r = c;    g = 0;    b = x;
 		}
-		float R = (r + m);
-		float G = (g + m);
-		float B = (b + m);
-		returnValue = new Color(R, G, B, a);
-		return returnValue;
+		return new Color(r + m, g + m, b + m, a);
 	}
 }

@@ -32,8 +32,7 @@ public class PixelBarGUI : MonoBehaviour
 		 {
 			 for(int y = 0; y < barTexture.height; y++)
 			 {
-				 Color barPixelColor = barColor;
-				 barTexture.SetPixel(x, y, barPixelColor);
+				 barTexture.SetPixel(x, y, barColor);
 			 }
 		 }
 		
