@@ -5,14 +5,10 @@ using UnityEngine.Analytics;
 public class GameOverStats : MonoBehaviour
 {
 
-    // A. Fields
-
     //UI
     public Text[] roundText;
     public Image[] correctShape;
     public Image[] selectedShape;
-
-    //B. Methods
 
     //  methods for Game over screen to display stats
 
