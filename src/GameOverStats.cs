@@ -12,16 +12,16 @@ public class GameOverStats : MonoBehaviour
 
     //  methods for Game over screen to display stats
 
-    public void SetRoundStats(int health, int round, Sprite correctShape, Sprite selectedShape)
+    public void SetRoundStats(int livesLost, int round, Sprite correctShape, Sprite selectedShape)
     {
-        // health is used as the row index; only 0 to roundText.Length - 1 are written, so a larger
-        // value is ignored. A negative value would throw.
-        if (health <= roundText.Length - 1)
+        // livesLost is used as the row index; only 0 to roundText.Length - 1 are written, so a
+        // larger value is ignored. A negative value would throw.
+        if (livesLost <= roundText.Length - 1)
         {
-            roundText[health].text = round.ToString();
+            roundText[livesLost].text = round.ToString();
             // this. is needed because the parameters shadow the image arrays.
-            this.correctShape[health].sprite = correctShape;
-            this.selectedShape[health].sprite = selectedShape;
+            this.correctShape[livesLost].sprite = correctShape;
+            this.selectedShape[livesLost].sprite = selectedShape;
         }
     }
     
